@@ -49,6 +49,11 @@ public class ActionExecutor
         Debug.Log("Đã hủy thực thi actions.");
     }
 
+    public void ResetCancellation()
+    {
+        isCancelled = false;
+    }
+
     public IEnumerator ExecuteNodeActions(Node node)
     {
         if (node == null || node.Actions == null || node.Actions.Length == 0)

@@ -63,8 +63,8 @@ public class AMR : MonoBehaviour
         // Khởi tạo các thành phần
         mqttClientManager = new MqttClientManager(mqttBroker, mqttPort, mqttUsername, mqttPassword,
                                                   mqttClientId, orderTopic, instantActionsTopic, jsonQueue, instantActionQueue);
-        orderProcessor = new OrderProcessor(pathVisualizer, pathMover: null, transform, currentMapId, agvId);
         pathMover = new PathMover(transform, this, defaultSpeed, trajectoryResolution);
+        orderProcessor = new OrderProcessor(pathVisualizer, pathMover, transform, currentMapId, agvId);
         actionStateSender = new ActionStateSender(mqttClientManager, orderProcessor, animationController,
                                                   stateTopic, instantActionsTopic, agvId, currentMapId, pathMover);
         actionExecutor = new ActionExecutor(this, animationController, actionStateSender, transform, 0.5f,
@@ -72,8 +72,7 @@ public class AMR : MonoBehaviour
                                             isDebuggingPalletCheck);
 
         // Cập nhật pathMover và orderProcessor với actionExecutor
-        pathMover = new PathMover(transform, this, defaultSpeed, trajectoryResolution, actionExecutor);
-        orderProcessor = new OrderProcessor(pathVisualizer, pathMover, transform, currentMapId, agvId);
+        pathMover.SetActionExecutor(actionExecutor);
         visualizationSender = new VisualizationSender(mqttClientManager, transform, orderProcessor,
                                                       visualizationTopic, stateTopic,
                                                       agvId, currentMapId, pathMover);

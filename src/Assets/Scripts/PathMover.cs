@@ -14,7 +14,7 @@ public class PathMover
     private readonly float defaultSpeed;
     private readonly float rotationSpeed;
     private readonly int trajectoryResolution;
-    private readonly ActionExecutor actionExecutor;
+    private ActionExecutor actionExecutor;
     private bool isMoving;
     private volatile bool isCancelled;
     private Coroutine moveCoroutine;
@@ -35,7 +35,7 @@ public class PathMover
     /// <param name="trajectoryResolution">Độ phân giải quỹ đạo.</param>
     /// <param name="actionExecutor">ActionExecutor để thực thi hành động.</param>
     /// <param name="rotationSpeed">Tốc độ quay (độ/giây).</param>
-    public PathMover(Transform transform, MonoBehaviour monoBehaviour, float defaultSpeed, int trajectoryResolution, ActionExecutor actionExecutor, float rotationSpeed = 180f)
+    public PathMover(Transform transform, MonoBehaviour monoBehaviour, float defaultSpeed, int trajectoryResolution, ActionExecutor actionExecutor = null, float rotationSpeed = 180f)
     {
         this.transform = transform;
         this.monoBehaviour = monoBehaviour;
@@ -87,6 +87,15 @@ public class PathMover
     }
 
     /// <summary>
+    /// Gán ActionExecutor, được tạo sau PathMover vì ActionExecutor cần OrderProcessor dùng chính PathMover này.
+    /// </summary>
+    /// <param name="actionExecutor">ActionExecutor để thực thi hành động.</param>
+    public void SetActionExecutor(ActionExecutor actionExecutor)
+    {
+        this.actionExecutor = actionExecutor;
+    }
+
+    /// <summary>
     /// Bắt đầu di chuyển dọc theo đường đi.
     /// </summary>
     /// <param name="nodes">Mảng các nút trong order.</param>
@@ -97,6 +106,7 @@ public class PathMover
         {
             isCancelled = false;
             isBackward = false;
+            actionExecutor.ResetCancellation();
             moveCoroutine = monoBehaviour.StartCoroutine(MoveAlongPath(nodes, edges));
             Debug.Log("Bắt đầu di chuyển mới.");
         }
@@ -255,7 +265,7 @@ public class PathMover
             }
             else
             {
-                points = GenerateBSplinePoints(edge.Trajectory, trajectoryResolution);
+                points = GenerateBSplinePoints(edge.Trajectory, trajectoryResolution, transform);
                 if (points.Count == 0)
                 {
                     continue;
@@ -420,8 +430,9 @@ public class PathMover
     /// </summary>
     /// <param name="trajectory">Dữ liệu quỹ đạo B-spline.</param>
     /// <param name="resolution">Số điểm nội suy trên đường cong.</param>
+    /// <param name="transform">Transform của AMR, cho độ cao y của các điểm.</param>
     /// <returns>Danh sách các điểm trên đường cong.</returns>
-    private List<Vector3> GenerateBSplinePoints(Trajectory trajectory, int resolution)
+    public static List<Vector3> GenerateBSplinePoints(Trajectory trajectory, int resolution, Transform transform)
     {
         List<Vector3> points = new List<Vector3>();
         int degree = trajectory.Degree;
@@ -469,7 +480,7 @@ public class PathMover
     /// <param name="knots">Mảng vector nút của B-spline.</param>
     /// <param name="controlPoints">Mảng các điểm điều khiển của B-spline.</param>
     /// <returns>Vector2 đại diện cho điểm trên đường cong tại u.</returns>
-    private Vector2 CalculateBSplinePoint(float u, int degree, float[] knots, ControlPoint[] controlPoints)
+    private static Vector2 CalculateBSplinePoint(float u, int degree, float[] knots, ControlPoint[] controlPoints)
     {
         Vector2 point = Vector2.zero;
         int n = controlPoints.Length - 1;
@@ -483,7 +494,7 @@ public class PathMover
         return point;
     }
 
-    private float CalculateBasisFunction(int i, int degree, float u, float[] knots)
+    private static float CalculateBasisFunction(int i, int degree, float u, float[] knots)
     {
         if (degree == 0)
         {

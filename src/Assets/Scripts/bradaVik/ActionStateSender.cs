@@ -104,96 +104,7 @@ public class ActionStateSender
                 ActionStatus = actionStatus
             };
 
-            var state = new SendState
-            {
-                HeaderId = headerIdCounter++,
-                Timestamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"),
-                Version = "1.0.0",
-                Manufacturer = "bradaVik",
-                SerialNumber = this.serialNumber,
-                Maps = new[] { new Map { MapId = currentMapId, MapVersion = "1.0", MapDescription = "Default map", MapStatus = "ENABLED" } },
-                OrderId = orderProcessor?.OrderId ?? "",
-                OrderUpdateId = orderProcessor?.OrderId != null ? 1 : 0,
-                ZoneSetId = "",
-                LastNodeId = orderProcessor?.LastNodeId ?? "",
-                LastNodeSequenceId = orderProcessor?.LastNodeSequenceId ?? 0,
-                
-                NodeStates = orderProcessor?.CurrentOrder?.Nodes?.Select(n => new NodeState
-                {
-                    NodeId = n.NodeId,
-                    SequenceId = n.SequenceId,
-                    NodeDescription = n.NodeDescription ?? "",
-                    Released = n.Released,
-                    NodePosition = new NodePosition
-                    {
-                        X = n.NodePosition.X,
-                        Y = n.NodePosition.Y,
-                        Theta = n.NodePosition.Theta,
-                        AllowedDeviationXY = n.NodePosition.AllowedDeviationXY,
-                        AllowedDeviationTheta = n.NodePosition.AllowedDeviationTheta,
-                        MapId = n.NodePosition.MapId,
-                        MapDescription = n.NodePosition.MapDescription ?? ""
-                    }
-                }).ToArray() ?? new NodeState[0],
-                EdgeStates = orderProcessor?.CurrentOrder?.Edges?.Select(e => new EdgeState
-                {
-                    EdgeId = e.EdgeId,
-                    SequenceId = e.SequenceId,
-                    EdgeDescription = e.EdgeDescription ?? "",
-                    Released = e.Released,
-                    Trajectory = e.Trajectory == null ? null : new Trajectory
-                    {
-                        Degree = e.Trajectory.Degree,
-                        KnotVector = e.Trajectory.KnotVector,
-                        ControlPoints = e.Trajectory.ControlPoints?.Select(cp => new ControlPoint
-                        {
-                            X = cp.X,
-                            Y = cp.Y,
-                            Weight = cp.Weight
-                        }).ToArray()
-                    }
-                }).ToArray() ?? new EdgeState[0],
-                
-                Driving = pathMover?.IsMoving ?? false,
-                Paused = !(pathMover?.IsMoving ?? false),
-                NewBaseRequest = !(pathMover?.IsMoving ?? false),
-                DistanceSinceLastNode = 1.5314832f,
-                AgvPosition = new AgvPosition
-                {
-                    X = 0.0f,
-                    Y = 0.0f,
-                    Theta = 0.0f,
-                    MapId = currentMapId,
-                    MapDescription = "",
-                    PositionInitialized = true,
-                    LocalizationScore = 0.7f,
-                    DeviationRange = 0.1f
-                },
-                Velocity = new Velocity
-                {
-                    Vx = 0.0f,
-                    Vy = 0.0f,
-                    Omega = 0.0f
-                },
-                Loads = new Load[0],
-                ActionStates = new[] { actionState },
-                BatteryState = new BatteryState
-                {
-                    BatteryCharge = 80.0f,
-                    BatteryVoltage = 48.0f,
-                    BatteryHealth = 100.0f,
-                    Charging = false,
-                    Reach = 1000.0f
-                },
-                OperatingMode = "AUTOMATIC",
-                Errors = new Error[0],
-                Information = new Information[0],
-                SafetyState = new SafetyState
-                {
-                    EStop = "NONE",
-                    FieldViolation = false
-                }
-            };
+            var state = CreateState(headerIdCounter++, serialNumber, currentMapId, orderProcessor, pathMover, new[] { actionState });
 
             string stateJson = JsonConvert.SerializeObject(state, Formatting.None);
             await mqttClientManager.PublishAsync(stateTopic, stateJson);
@@ -202,6 +113,104 @@ public class ActionStateSender
         catch (Exception)
         {
         }
+    }
+
+    /// <summary>
+    /// Tạo tin nhắn state theo VDA 5050 từ order hiện tại của OrderProcessor; dùng chung với VisualizationSender.
+    /// </summary>
+    public static SendState CreateState(uint headerId, string serialNumber, string currentMapId, OrderProcessor orderProcessor,
+        PathMover pathMover, ActionState[] actionStates)
+    {
+        return new SendState
+        {
+            HeaderId = headerId,
+            Timestamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"),
+            Version = "1.0.0",
+            Manufacturer = "bradaVik",
+            SerialNumber = serialNumber,
+            Maps = new[] { new Map { MapId = currentMapId, MapVersion = "1.0", MapDescription = "Default map", MapStatus = "ENABLED" } },
+            OrderId = orderProcessor?.OrderId ?? "",
+            OrderUpdateId = orderProcessor?.OrderId != null ? 1 : 0,
+            ZoneSetId = "",
+            LastNodeId = orderProcessor?.LastNodeId ?? "",
+            LastNodeSequenceId = orderProcessor?.LastNodeSequenceId ?? 0,
+                
+            NodeStates = orderProcessor?.CurrentOrder?.Nodes?.Select(n => new NodeState
+            {
+                NodeId = n.NodeId,
+                SequenceId = n.SequenceId,
+                NodeDescription = n.NodeDescription ?? "",
+                Released = n.Released,
+                NodePosition = new NodePosition
+                {
+                    X = n.NodePosition.X,
+                    Y = n.NodePosition.Y,
+                    Theta = n.NodePosition.Theta,
+                    AllowedDeviationXY = n.NodePosition.AllowedDeviationXY,
+                    AllowedDeviationTheta = n.NodePosition.AllowedDeviationTheta,
+                    MapId = n.NodePosition.MapId,
+                    MapDescription = n.NodePosition.MapDescription ?? ""
+                }
+            }).ToArray() ?? new NodeState[0],
+            EdgeStates = orderProcessor?.CurrentOrder?.Edges?.Select(e => new EdgeState
+            {
+                EdgeId = e.EdgeId,
+                SequenceId = e.SequenceId,
+                EdgeDescription = e.EdgeDescription ?? "",
+                Released = e.Released,
+                Trajectory = e.Trajectory == null ? null : new Trajectory
+                {
+                    Degree = e.Trajectory.Degree,
+                    KnotVector = e.Trajectory.KnotVector,
+                    ControlPoints = e.Trajectory.ControlPoints?.Select(cp => new ControlPoint
+                    {
+                        X = cp.X,
+                        Y = cp.Y,
+                        Weight = cp.Weight
+                    }).ToArray()
+                }
+            }).ToArray() ?? new EdgeState[0],
+                
+            Driving = pathMover?.IsMoving ?? false,
+            Paused = !(pathMover?.IsMoving ?? false),
+            NewBaseRequest = !(pathMover?.IsMoving ?? false),
+            DistanceSinceLastNode = 1.5314832f,
+            AgvPosition = new AgvPosition
+            {
+                X = 0.0f,
+                Y = 0.0f,
+                Theta = 0.0f,
+                MapId = currentMapId,
+                MapDescription = "",
+                PositionInitialized = true,
+                LocalizationScore = 0.7f,
+                DeviationRange = 0.1f
+            },
+            Velocity = new Velocity
+            {
+                Vx = 0.0f,
+                Vy = 0.0f,
+                Omega = 0.0f
+            },
+            Loads = new Load[0],
+            ActionStates = actionStates,
+            BatteryState = new BatteryState
+            {
+                BatteryCharge = 80.0f,
+                BatteryVoltage = 48.0f,
+                BatteryHealth = 100.0f,
+                Charging = false,
+                Reach = 1000.0f
+            },
+            OperatingMode = "AUTOMATIC",
+            Errors = new Error[0],
+            Information = new Information[0],
+            SafetyState = new SafetyState
+            {
+                EStop = "NONE",
+                FieldViolation = false
+            }
+        };
     }
 
     private async Task SendActionConfirmation(InstantActionData instantAction, ActionData action, string actionStatus, string resultDescription)
