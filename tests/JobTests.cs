@@ -9,9 +9,6 @@ using static Simulation;
 /// <summary>One test a job, through AMR in the example's scene.</summary>
 public class JobTests
 {
-    private static readonly float X0 = N0.x;
-    private static readonly float Y0 = N0.z;
-
     [Fact]
     public void Start_PublishesTheSampleOrdersAndRunsThemAsAPMS()
     {

@@ -8,9 +8,6 @@ using static Simulation;
 /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
 public class RuleTests
 {
-    private static readonly float X0 = N0.x;
-    private static readonly float Y0 = N0.z;
-
     [Fact]
     public void Start_WithoutBroker_LogsTheConnectionErrorAndTheLoopGoesOn()
     {

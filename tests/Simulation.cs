@@ -24,6 +24,8 @@ public sealed class Simulation : IDisposable
     public const float DeltaTime = 0.05f;
     public const string AgvId = "AMR-T";
     public static readonly Vector3 N0 = new Vector3(23.120894f, 0f, 19.320499f);
+    public static readonly float X0 = N0.x;
+    public static readonly float Y0 = N0.z;
 
     private readonly MqttServer server;
     private readonly IMqttClient client;

@@ -43,7 +43,7 @@ public class AnimationControllerAPM : MonoBehaviour
     /// </summary>
     public void OnKey2()
     {
-        if (PlayAnimation("pick") && pallet != null)
+        if (PlayAnimation("pick") && pallet != null && carriedPallet == null)
         {
             carriedPallet = pallet;
             palletGroundY = pallet.position.y;
