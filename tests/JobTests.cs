@@ -71,6 +71,8 @@ public class JobTests
         Assert.Equal(new[] { "WAITING", "FINISHED" }, sim.Statuses("s1"));
         Assert.Equal(new[] { "WAITING", "FINISHED" }, sim.Statuses("p1"));
         Assert.True(sim.LoggedAt("pick (NODE n2): FINISHED") - sim.LoggedAt("pick (NODE n2): WAITING") >= 2f);
+        Assert.Contains(sim.On("state"), s => s["actionStates"].Count() == 3 && (string)s["actionStates"][0]["actionStatus"] == "FINISHED"
+            && (string)s["actionStates"][2]["actionStatus"] == "WAITING");
         AssertNear(new Vector3(palletX, 0.1f, palletY), pallet.position);
 
         var n3 = Node("n3", 0, palletX, palletY, 0);
