@@ -60,15 +60,14 @@ public class AnimationControllerAPM : MonoBehaviour
     /// <returns>Độ dài clip (giây).</returns>
     public float GetAnimationDuration(string actionType)
     {
-        string clipName = GetClipName(actionType);
-        if (animator?.runtimeAnimatorController == null || clipName == null)
+        if (animator?.runtimeAnimatorController == null)
         {
             return 0f;
         }
 
         foreach (var clip in animator.runtimeAnimatorController.animationClips)
         {
-            if (clip.name == clipName)
+            if (clip.name == GetClipName(actionType))
             {
                 return clip.length;
             }
