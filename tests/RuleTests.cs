@@ -70,18 +70,22 @@ public class RuleTests
         var n0 = Node("n0", 0, X0, Y0, 0);
         var n1 = Node("n1", 1, X0 + 1f, Y0, 0,
             Action("rotation", "ro", "HARD", ("ro", "1.5707964")),
-            Action("moveBackward", "mb", "HARD", ("distance", "1")),
+            Action("moveBackward", "mb", "HARD", ("distance", "1")));
+        var n2 = Node("n2", 2, X0, Y0 + 1f, 0,
             Action("startInPallet", "sp", "NONE", ("X", "1")),
             Action("pick", "pk"),
             Action("lift", "hard", "HARD"),
             Action("drop", "after"));
 
-        sim.RunOrder(Order("o-actions", new[] { n0, n1 }, new[] { Edge(0, n0, n1) }));
+        sim.SendOrder(Order("o-actions", new[] { n0, n1, n2 }, new[] { Edge(0, n0, n1), Edge(1, n1, n2) }));
+        sim.StepUntil(() => sim.Logged("Hoàn thành đi lùi"));
+        Assert.Equal(90f, sim.Robot.transform.eulerAngles.y, 0.5f);
+        AssertNear(new Vector3(X0, 0, Y0), sim.Position, 0.05f);
+        sim.StepUntil(() => sim.Logged("Hoàn thành order. OrderId: o-actions"));
+        Thread.Sleep(200);
 
         Assert.Equal(new[] { "WAITING", "FINISHED" }, sim.Statuses("ro"));
         Assert.Equal(new[] { "WAITING", "FINISHED" }, sim.Statuses("mb"));
-        Assert.Equal(90f, sim.Robot.transform.eulerAngles.y, 0.5f);
-        AssertNear(new Vector3(X0, 0, Y0), sim.Position);
         Assert.Equal(new[] { "WAITING", "FAILED" }, sim.Statuses("sp"));
         Assert.Equal("Invalid or missing parameters for startInPallet", sim.Description("sp"));
         Assert.Equal(new[] { "WAITING", "FAILED" }, sim.Statuses("pk"));
@@ -100,12 +104,12 @@ public class RuleTests
         var n2 = Node("n2", 2, X0 + 3f, Y0, 0);
 
         sim.SendOrder(Order("o-check", new[] { n0, n1, n2 }, new[] { Edge(0, n0, n1), Edge(1, n1, n2) }));
-        sim.StepUntil(() => sim.On("instantActions").Count() == 2, 20);
+        sim.StepUntil(() => sim.On("instantActions").Any(), 20);
         sim.Step(2f);
 
         Assert.Equal(new[] { "WAITING", "FAILED" }, sim.Statuses("cp"));
         Assert.Equal("Không có pallet", sim.Description("cp"));
-        var cancel = sim.On("instantActions").First()["actionStates"][0];
+        var cancel = Assert.Single(sim.On("instantActions"))["actionStates"][0];
         Assert.Equal("cancelOrder", (string)cancel["actionType"]);
         Assert.Equal("o-check", (string)cancel["actionParameters"][0]["value"]);
         AssertNear(new Vector3(X0 + 1f, 0, Y0), sim.Position);

@@ -93,7 +93,6 @@ public class ActionExecutor
                 if (action.ActionType == "checkPallet")
                 {
                     isCancelled = true;
-                    yield return actionStateSender.SendCancelOrder(node, action);
                     yield break;
                 }
                 else

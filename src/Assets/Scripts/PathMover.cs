@@ -223,18 +223,7 @@ public class PathMover
                 continue;
             }
 
-            var startNode = sortedNodes.FirstOrDefault(n => n.NodeId == edge.StartNodeId);
             var endNode = sortedNodes.FirstOrDefault(n => n.NodeId == edge.EndNodeId);
-
-            if (startNode != null && startNode.Actions != null && startNode.Actions.Length > 0)
-            {
-                yield return monoBehaviour.StartCoroutine(actionExecutor.ExecuteNodeActions(startNode));
-                if (isCancelled)
-                {
-                    isMoving = false;
-                    yield break;
-                }
-            }
 
             if (!isBackward && edge.SequenceId == lastCurveSequenceId)
             {
