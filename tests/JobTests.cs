@@ -47,6 +47,14 @@ public class JobTests
         Assert.True(toCurve < 0.01f);
         Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<MeshRenderer>().Count(r => r.name.StartsWith("Node_")));
 
+        sim.StepUntil(() => sim.Position.x > X0 + 0.1f);
+        float x = sim.Position.x;
+        for (int frame = 0; frame < 10; frame++)
+        {
+            Player.Step(2 * Simulation.DeltaTime);
+        }
+        Assert.Equal(0.5f, sim.Position.x - x, 0.05f);
+
         sim.StepUntil(() => sim.Logged("Hoàn thành order. OrderId: o-drive"));
         AssertNear(new Vector3(X0 + 2.5f, 0, Y0 + 1f), sim.Position);
         Assert.Equal(270f, sim.Robot.transform.eulerAngles.y, 0.5f);

@@ -294,7 +294,6 @@ public class PathMover
                     forward = -forward;
                 }
                 float distanceToNext = Vector3.Distance(transform.position, nextPoint);
-                float step = speed * Time.deltaTime;
 
                 while (distanceToNext > 0.01f)
                 {
@@ -304,6 +303,7 @@ public class PathMover
                         yield break;
                     }
 
+                    float step = speed * Time.deltaTime;
                     transform.position = Vector3.MoveTowards(transform.position, nextPoint, step);
 
                     if (isCurve && forward != Vector3.zero)
