@@ -58,6 +58,11 @@ public class JobTests
         sim.StepUntil(() => sim.Logged("Hoàn thành order. OrderId: o-drive"));
         AssertNear(new Vector3(X0 + 2.5f, 0, Y0 + 1f), sim.Position);
         Assert.Equal(270f, sim.Robot.transform.eulerAngles.y, 0.5f);
+
+        var n3 = Node("n3", 1, X0 + 3.5f, Y0 + 1f, 0);
+        var noTrajectory = Edge(0, n2, n3);
+        noTrajectory.Trajectory = null;
+        sim.RunOrder(Order("o-no-trajectory", new[] { n2, n3 }, new[] { noTrajectory }));
     }
 
     [Fact]
@@ -185,10 +190,35 @@ public class JobTests
         JObject drivingState = sim.On("state").First(s => (bool)s["driving"]);
         Assert.Equal("o-vis", (string)drivingState["orderId"]);
         Assert.Equal(2, drivingState["nodeStates"].Count());
-        Assert.Equal("n1", (string)drivingState["lastNodeId"]);
+        Assert.Equal("n0", (string)drivingState["lastNodeId"]);
         JObject lastState = sim.On("state").Last();
         Assert.False((bool)lastState["driving"]);
+        Assert.Equal("n1", (string)lastState["lastNodeId"]);
         Assert.Equal(X0 + 2f, (float)lastState["agvPosition"]["x"], 0.01f);
+
+        // A left turn at the first node reports a positive omega.
+        var n2 = Node("n2", 0, X0 + 2f, Y0, Mathf.PI / 2);
+        var n3 = Node("n3", 1, X0 + 2f, Y0 + 1f, Mathf.PI / 2, Action("pick", "p-bare"));
+        var bare = Edge(0, n2, n3);
+        n3.NodePosition = null;
+        bare.Actions = null;
+        before = sim.On("visualization").Count();
+        sim.RunOrder(Order("o-bare", new[] { n2, n3 }, new[] { bare }));
+        visualizations = sim.On("visualization").Skip(before).ToList();
+        Assert.Contains(visualizations, v => (float)v["velocity"]["omega"] > 0.1f);
+        Assert.DoesNotContain(visualizations, v => (float)v["velocity"]["omega"] < -0.01f);
+        Assert.Contains(sim.On("state"), s => (string)s["orderId"] == "o-bare" && (float)s["agvPosition"]["x"] > X0);
+        Assert.Equal(new[] { "WAITING", "FINISHED" }, sim.Statuses("p-bare"));
+
+        var n4 = Node("n4", 0, X0 + 2f, Y0 + 1f, Mathf.PI / 2);
+        var n5 = Node("n5", 1, X0 + 2f, Y0 + 3f, Mathf.PI / 2, Action("pick", "p-unsent"));
+        sim.SendOrder(Order("o-offline", new[] { n4, n5 }, new[] { Edge(0, n4, n5) }));
+        sim.StepUntil(() => sim.Position.z > Y0 + 1.5f);
+        sim.StopBroker();
+        sim.StepUntil(() => sim.Logged("Hoàn thành order. OrderId: o-offline"));
+        Thread.Sleep(200);
+        Assert.True(sim.Logged("Lỗi khi gửi trạng thái action pick (NODE n5)", LogType.Error));
+        Assert.True(sim.Logged("Lỗi khi gửi state lên topic state", LogType.Error));
     }
 
     [Fact]

@@ -86,6 +86,8 @@ public class RuleTests
 
         Assert.Equal(new[] { "WAITING", "FINISHED" }, sim.Statuses("ro"));
         Assert.Equal(new[] { "WAITING", "FINISHED" }, sim.Statuses("mb"));
+        Assert.True(sim.LoggedAt("rotation (NODE n1): FINISHED") >= sim.LoggedAt("Hoàn thành xoay"));
+        Assert.True(sim.LoggedAt("moveBackward (NODE n1): FINISHED") >= sim.LoggedAt("Hoàn thành đi lùi"));
         Assert.Equal(new[] { "WAITING", "FAILED" }, sim.Statuses("sp"));
         Assert.Equal("Invalid or missing parameters for startInPallet", sim.Description("sp"));
         Assert.Equal(new[] { "WAITING", "FAILED" }, sim.Statuses("pk"));

@@ -71,6 +71,8 @@ public sealed class Simulation : IDisposable
 
     public void Publish(string topic, string payload) => client.PublishStringAsync(topic, payload).GetAwaiter().GetResult();
 
+    public void StopBroker() => server.StopAsync().GetAwaiter().GetResult();
+
     public void Step(float seconds)
     {
         for (int frame = 0; frame < Math.Round(seconds / DeltaTime); frame++)

@@ -81,9 +81,12 @@ public class ActionExecutor
             string actionStatus = execResult?.ActionStatus ?? "FAILED";
             string resultDescription = execResult?.ResultDescription ?? "Unknown error";
 
-            // Gửi trạng thái cuối cùng sau khi animation hoàn tất
-            yield return actionStateSender.SendActionStateAsync(action, node.NodeId, "NODE", actionStatus,
-                resultDescription);
+            // Gửi trạng thái cuối cùng sau khi animation hoàn tất; hành động HARD thành công gửi sau khi thực thi bên dưới
+            if (!(isActionSuccessful && action.BlockingType == "HARD"))
+            {
+                yield return actionStateSender.SendActionStateAsync(action, node.NodeId, "NODE", actionStatus,
+                    resultDescription);
+            }
 
             // Nếu hành động có blockingType='HARD' và không FINISHED, dừng node
             if (action.BlockingType == "HARD" && actionStatus != "FINISHED")
@@ -148,12 +151,9 @@ public class ActionExecutor
                     }
                 }
 
-                // Gửi trạng thái nếu hành động thất bại
-                if (!isActionSuccessful)
-                {
-                    yield return actionStateSender.SendActionStateAsync(action, node.NodeId, "NODE", actionStatus,
-                        resultDescription);
-                }
+                // Gửi trạng thái cuối cùng sau khi hành động HARD thực thi xong
+                yield return actionStateSender.SendActionStateAsync(action, node.NodeId, "NODE", actionStatus,
+                    resultDescription);
             }
 
             // Ngừng xử lý nếu hành động HARD không FINISHED

@@ -47,6 +47,7 @@ public class AMR : MonoBehaviour
     private float angularVelocity;
     private float lastVisualizationTime;
     private float lastEulerY;
+    private bool isDestroyed; // Dừng vòng gửi order mẫu khi component bị hủy
 
     private async void Start()
     {
@@ -92,6 +93,7 @@ public class AMR : MonoBehaviour
 
     private async void OnDestroy()
     {
+        isDestroyed = true;
         await mqttClientManager.StopAsync();
         pathVisualizer.ClearPath();
     }
@@ -170,7 +172,8 @@ public class AMR : MonoBehaviour
         // Tính vận tốc góc
         float angle = Quaternion.Angle(transform.rotation, lastRotation);
         angularVelocity = -(angle * Mathf.Deg2Rad) / Time.deltaTime;
-        if (Quaternion.Dot(transform.rotation, lastRotation) < 0)
+        // Chiều quay theo thành phần y của phép quay từ lastRotation; Dot < 0 khi hai quaternion ở hai bán cầu đối nhau
+        if ((transform.rotation * Quaternion.Inverse(lastRotation)).y * Quaternion.Dot(transform.rotation, lastRotation) < 0)
         {
             angularVelocity = -angularVelocity;
         }
@@ -3146,6 +3149,7 @@ public class AMR : MonoBehaviour
             {
                 foreach (var order in orders)
                 {
+                    if (isDestroyed) return;
                     string singleOrderJson = JsonConvert.SerializeObject(order);
                     await mqttClientManager.PublishAsync(orderTopic, singleOrderJson);
                     await System.Threading.Tasks.Task.Delay(1000); // Đợi 1 giây

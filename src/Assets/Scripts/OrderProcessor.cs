@@ -128,11 +128,11 @@ public class OrderProcessor
         }
 
         orderId = currentOrder.OrderId;
-        lastNodeId = currentOrder.Nodes.OrderByDescending(n => n.SequenceId).FirstOrDefault()?.NodeId ?? "";
-        lastNodeSequenceId = currentOrder.Nodes.OrderByDescending(n => n.SequenceId).FirstOrDefault()?.SequenceId ?? 0;
+        lastNodeId = currentOrder.Nodes.OrderBy(n => n.SequenceId).FirstOrDefault()?.NodeId ?? "";
+        lastNodeSequenceId = currentOrder.Nodes.OrderBy(n => n.SequenceId).FirstOrDefault()?.SequenceId ?? 0;
 
         var firstNode = currentOrder.Nodes.FirstOrDefault();
-        string mapId = firstNode?.NodePosition.MapId;
+        string mapId = firstNode?.NodePosition?.MapId;
         if (!string.IsNullOrEmpty(mapId))
         {
             currentMapId = mapId;
@@ -148,9 +148,9 @@ public class OrderProcessor
     private void OnMoveCompleted()
     {
         Debug.Log($"Hoàn thành order. OrderId: {orderId}, SerialNumber: {serialNumber}");
-        lastNodeId = "";
+        lastNodeId = currentOrder?.Nodes.OrderByDescending(n => n.SequenceId).FirstOrDefault()?.NodeId ?? "";
         orderId = "";
-        lastNodeSequenceId = 0;
+        lastNodeSequenceId = currentOrder?.Nodes.OrderByDescending(n => n.SequenceId).FirstOrDefault()?.SequenceId ?? 0;
         currentOrder = null;
         isProcessingOrder = false;
         ProcessNextOrder();

@@ -162,7 +162,7 @@ public class PathMover
         var sortedNodes = nodes.OrderBy(n => n.SequenceId).ToList();
         bool isLastEdge = false;
 
-        var lastCurveEdge = sortedEdges.Where(e => e.Trajectory.Degree > 1).OrderByDescending(e => e.SequenceId).FirstOrDefault();
+        var lastCurveEdge = sortedEdges.Where(e => e.Trajectory?.Degree > 1).OrderByDescending(e => e.SequenceId).FirstOrDefault();
         int lastCurveSequenceId = lastCurveEdge?.SequenceId ?? -1;
 
         HashSet<string> intersectionNodeIds = new HashSet<string>();
@@ -170,8 +170,8 @@ public class PathMover
         {
             var currentEdge = sortedEdges[i];
             var nextEdge = sortedEdges[i + 1];
-            bool isCurveToLine = currentEdge.Trajectory.Degree == 1 && nextEdge.Trajectory.Degree > 1;
-            bool isLineToCurve = currentEdge.Trajectory.Degree > 1 && nextEdge.Trajectory.Degree == 1;
+            bool isCurveToLine = currentEdge.Trajectory?.Degree == 1 && nextEdge.Trajectory?.Degree > 1;
+            bool isLineToCurve = currentEdge.Trajectory?.Degree > 1 && nextEdge.Trajectory?.Degree == 1;
             if (isCurveToLine || isLineToCurve)
             {
                 intersectionNodeIds.Add(currentEdge.EndNodeId);
@@ -181,7 +181,7 @@ public class PathMover
         var firstNode = sortedNodes.FirstOrDefault(n => n.SequenceId == 0);
         if (firstNode != null)
         {
-            float vdaTheta = firstNode.NodePosition.Theta;
+            float vdaTheta = firstNode.NodePosition?.Theta ?? currentVdaTheta;
             if (Mathf.Abs(NormalizeAngle(vdaTheta - currentVdaTheta)) > rotationThreshold)
             {
                 currentVdaTheta = vdaTheta;
@@ -190,7 +190,7 @@ public class PathMover
                 while (Quaternion.Angle(transform.rotation, targetRotation) > 1.0f)
                 {
                     transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, rotationSpeed * Time.deltaTime / 180f);
-                    currentTheta = NormalizeTheta(Mathf.Atan2(transform.right.x, transform.forward.z));
+                    currentTheta = NormalizeTheta(Mathf.Atan2(transform.forward.x, transform.forward.z) * Mathf.Rad2Deg);
                     yield return null;
                 }
                 transform.rotation = targetRotation;
@@ -230,7 +230,7 @@ public class PathMover
                 isBackward = true;
             }
 
-            foreach (var action in edge.Actions)
+            foreach (var action in edge.Actions ?? new ActionData[0])
             {
                 yield return monoBehaviour.StartCoroutine(actionExecutor.ExecuteEdgeAction(edge, action));
                 if (isCancelled)
@@ -269,7 +269,7 @@ public class PathMover
                 totalDistance += Vector3.Distance(points[j], points[j + 1]);
             }
 
-            float endTheta = endNode != null ? endNode.NodePosition.Theta : currentVdaTheta;
+            float endTheta = endNode?.NodePosition != null ? endNode.NodePosition.Theta : currentVdaTheta;
             if (isCurve && endNode != null)
             {
                 endTheta = RoundThetaToStandardAngle(endTheta);
@@ -326,7 +326,7 @@ public class PathMover
                         if (Quaternion.Angle(transform.rotation, finalRotation) > 0.1f)
                         {
                             transform.rotation = Quaternion.Slerp(transform.rotation, finalRotation, adjustedRotationSpeed * Time.deltaTime / 180f);
-                            currentTheta = NormalizeTheta(Mathf.Atan2(transform.right.x, transform.forward.z));
+                            currentTheta = NormalizeTheta(Mathf.Atan2(transform.forward.x, transform.forward.z) * Mathf.Rad2Deg);
                             currentVdaTheta = NormalizeAngle(-transform.eulerAngles.y * Mathf.Deg2Rad);
                         }
                     }
@@ -350,7 +350,7 @@ public class PathMover
                     shouldForceRotate = true;
                 }
 
-                if (shouldForceRotate)
+                if (shouldForceRotate && endNode.NodePosition != null)
                 {
                     float targetVdaTheta = endNode.NodePosition.Theta;
                     float roundedVdaTheta = RoundThetaToStandardAngle(targetVdaTheta);
@@ -364,7 +364,7 @@ public class PathMover
                         while (Quaternion.Angle(transform.rotation, targetRotationFinal) > 0.1f)
                         {
                             transform.rotation = Quaternion.Slerp(transform.rotation, targetRotationFinal, rotationSpeed * Time.deltaTime / 180f);
-                            currentTheta = NormalizeTheta(Mathf.Atan2(transform.right.x, transform.forward.z));
+                            currentTheta = NormalizeTheta(Mathf.Atan2(transform.forward.x, transform.forward.z) * Mathf.Rad2Deg);
                             yield return null;
                         }
                         transform.rotation = targetRotationFinal;
@@ -447,7 +447,7 @@ public class PathMover
         {
             float u = uStart + (uEnd - uStart) * i / resolution;
             Vector2 point = CalculateBSplinePoint(u, degree, knots, controlPoints);
-            if (point != Vector2.zero)
+            if (i < resolution || point != Vector2.zero)
             {
                 Vector3 worldPoint = new Vector3(point.x, transform.position.y, point.y);
                 if (!lastAddedPoint.HasValue || Vector3.Distance(worldPoint, lastAddedPoint.Value) >= minSpacing)

@@ -73,7 +73,7 @@ public class PathVisualizer
             pathObjects.Add(line);
         }
 
-        foreach (var node in nodes)
+        foreach (var node in nodes.Where(n => n.NodePosition != null))
         {
             GameObject marker = GameObject.CreatePrimitive(PrimitiveType.Sphere);
             marker.name = $"Node_{node.NodeId}";

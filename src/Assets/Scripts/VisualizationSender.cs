@@ -70,8 +70,9 @@ public class VisualizationSender
             };
             await mqttClientManager.PublishAsync(visualizationTopic, JsonConvert.SerializeObject(visualization));
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            Debug.LogError($"Lỗi khi gửi visualization lên topic {visualizationTopic}: {e.Message}");
         }
     }
 
@@ -85,7 +86,7 @@ public class VisualizationSender
             var order = orderProcessor.CurrentOrder;
             var actions = order == null
                 ? new ActionData[0]
-                : order.Nodes.SelectMany(n => n.Actions ?? new ActionData[0]).Concat(order.Edges.SelectMany(e => e.Actions));
+                : order.Nodes.SelectMany(n => n.Actions ?? new ActionData[0]).Concat(order.Edges.SelectMany(e => e.Actions ?? new ActionData[0]));
             var actionStates = actions.Select(a => new ActionState
             {
                 ActionId = a.ActionId,
@@ -100,8 +101,9 @@ public class VisualizationSender
 
             await mqttClientManager.PublishAsync(stateTopic, JsonConvert.SerializeObject(state, Formatting.None));
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            Debug.LogError($"Lỗi khi gửi state lên topic {stateTopic}: {e.Message}");
         }
     }
 

@@ -110,8 +110,9 @@ public class ActionStateSender
             await mqttClientManager.PublishAsync(stateTopic, stateJson);
             Debug.Log($"Đã gửi trạng thái action {action.ActionType} ({referenceType} {referenceId}): {actionStatus} - {resultDescription}");
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            Debug.LogError($"Lỗi khi gửi trạng thái action {action.ActionType} ({referenceType} {referenceId}): {e.Message}");
         }
     }
 
@@ -141,7 +142,7 @@ public class ActionStateSender
                 SequenceId = n.SequenceId,
                 NodeDescription = n.NodeDescription ?? "",
                 Released = n.Released,
-                NodePosition = new NodePosition
+                NodePosition = n.NodePosition == null ? null : new NodePosition
                 {
                     X = n.NodePosition.X,
                     Y = n.NodePosition.Y,
