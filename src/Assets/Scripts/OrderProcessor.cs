@@ -148,9 +148,10 @@ public class OrderProcessor
     private void OnMoveCompleted()
     {
         Debug.Log($"Hoàn thành order. OrderId: {orderId}, SerialNumber: {serialNumber}");
-        lastNodeId = currentOrder?.Nodes.OrderByDescending(n => n.SequenceId).FirstOrDefault()?.NodeId ?? "";
+        var finalNode = currentOrder?.Nodes.OrderByDescending(n => n.SequenceId).FirstOrDefault();
+        lastNodeId = finalNode?.NodeId ?? "";
         orderId = "";
-        lastNodeSequenceId = currentOrder?.Nodes.OrderByDescending(n => n.SequenceId).FirstOrDefault()?.SequenceId ?? 0;
+        lastNodeSequenceId = finalNode?.SequenceId ?? 0;
         currentOrder = null;
         isProcessingOrder = false;
         ProcessNextOrder();

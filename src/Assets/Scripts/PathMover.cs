@@ -269,7 +269,7 @@ public class PathMover
                 totalDistance += Vector3.Distance(points[j], points[j + 1]);
             }
 
-            float endTheta = endNode?.NodePosition != null ? endNode.NodePosition.Theta : currentVdaTheta;
+            float endTheta = endNode?.NodePosition?.Theta ?? currentVdaTheta;
             if (isCurve && endNode != null)
             {
                 endTheta = RoundThetaToStandardAngle(endTheta);
