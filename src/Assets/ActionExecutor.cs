@@ -244,6 +244,19 @@ public class ActionExecutor
             yield return monoBehaviour.StartCoroutine(MoveToPalletPosition(x, y, theta, speed));
         }
 
+        // Chờ hoàn tất animation pick/drop trước khi báo FINISHED
+        if ((action.ActionType == "pick" || action.ActionType == "drop") && actionStatus == "FINISHED")
+        {
+            bool animationSuccess = false;
+            yield return monoBehaviour.StartCoroutine(WaitForAnimation(action.ActionType,
+                animationController.GetAnimationDuration(action.ActionType) + 1f, success => animationSuccess = success));
+            if (!animationSuccess)
+            {
+                actionStatus = "FAILED";
+                resultDescription = "Animation did not complete within timeout or was cancelled";
+            }
+        }
+
         // Gửi trạng thái cuối cùng
         yield return actionStateSender.SendActionStateAsync(action, edge.EdgeId, "EDGE", actionStatus,
             resultDescription);
