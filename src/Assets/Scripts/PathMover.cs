@@ -170,8 +170,8 @@ public class PathMover
         {
             var currentEdge = sortedEdges[i];
             var nextEdge = sortedEdges[i + 1];
-            bool isCurveToLine = currentEdge.Trajectory?.Degree == 1 && nextEdge.Trajectory?.Degree > 1;
-            bool isLineToCurve = currentEdge.Trajectory?.Degree > 1 && nextEdge.Trajectory?.Degree == 1;
+            bool isLineToCurve = currentEdge.Trajectory?.Degree == 1 && nextEdge.Trajectory?.Degree > 1;
+            bool isCurveToLine = currentEdge.Trajectory?.Degree > 1 && nextEdge.Trajectory?.Degree == 1;
             if (isCurveToLine || isLineToCurve)
             {
                 intersectionNodeIds.Add(currentEdge.EndNodeId);
