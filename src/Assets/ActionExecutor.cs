@@ -137,9 +137,7 @@ public class ActionExecutor
                 }
                 else if (action.ActionType == "startInPallet")
                 {
-                    float x = 0f, y = 0f, theta = 0f, speed = moveSpeed;
-                    bool paramsValid = ParseStartInPalletParams(action, out x, out y, out theta, out speed);
-                    if (paramsValid)
+                    if (ParseStartInPalletParams(action, out float x, out float y, out float theta, out float speed))
                     {
                         yield return monoBehaviour.StartCoroutine(MoveToPalletPosition(x, y, theta, speed));
                     }
