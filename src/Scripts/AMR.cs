@@ -72,7 +72,7 @@ public class AMR : MonoBehaviour
                                             checkPalletRadius, checkPalletMaxDistance, checkPalletTargetMask,
                                             isDebuggingPalletCheck);
 
-        // Cập nhật pathMover và orderProcessor với actionExecutor
+        // Cập nhật pathMover với actionExecutor
         pathMover.SetActionExecutor(actionExecutor);
         visualizationSender = new VisualizationSender(mqttClientManager, transform, orderProcessor,
                                                       visualizationTopic, stateTopic,
